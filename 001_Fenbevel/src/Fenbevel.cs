@@ -42,14 +42,15 @@ namespace Fenbevel
 			RESET_FAIL,								//20
 			RECONNECT,								//21
 			NO_REGS_SELECTED,						//22
-			BREAK									//23
+			CANCELLING,								//23
+			BREAK									//24
 		}
 		/// <summary>
 		/// Indexed by the numeric value of Codes, so entries must stay in enum order and the count
 		/// must equal the number of codes. A code with no entry makes GetMessage throw
 		/// IndexOutOfRangeException.
 		/// </summary>
-		private String[] Messages = new String[24] {
+		private String[] Messages = new String[25] {
 				"Устройство подключено.",
 				"Устройство отключено.",
 				"Не удалось подключиться к устройству.",
@@ -71,6 +72,7 @@ namespace Fenbevel
 				"Не удалось остановить устройство.",
 				"Сброс микросхемы выполнен.",
 				"Сброс микросхемы не выполнен.",
+				"",
 				"Не выбрано ни одного регистра.",
 				"Отмена действия...",
 				"Действие прервано."
