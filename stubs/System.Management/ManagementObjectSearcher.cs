@@ -46,7 +46,7 @@ namespace System.Management
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), Encoding.UTF8.GetString(target, 0, length)));
         }
 
-        [DllImport("libc", SetLastError = true)]
+        [DllImport("libc")]
         private static extern int readlink(string path, byte[] buffer, int size);
 
         public void Dispose() { }
