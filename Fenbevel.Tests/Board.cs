@@ -51,7 +51,8 @@ namespace Fenbevel.Tests
         public MessageEventParams WaitFor(MessageEventParams.Codes code)
         {
             MessageEventParams param;
-            while (queue.TryTake(out param, 5000))
+            var clock = Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < 10000 && queue.TryTake(out param, 5000))
             {
                 if (param.Code == code)
                     return param;

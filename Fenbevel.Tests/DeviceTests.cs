@@ -106,6 +106,9 @@ namespace Fenbevel.Tests
             {
                 Connect();
                 device.CollectData(268435456, CollectDataSequence.C2VC_C1VC);
+                device.Stop();
+                events.WaitFor(Codes.BREAK);
+                device.CollectData(268435456, CollectDataSequence.C2VC_C1VC);
                 events.WaitFor(Codes.COLLECTING_DATA_PROGRESS);
                 device.Stop();
                 events.WaitFor(Codes.BREAK);

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using ArrowBox;
 using Xunit;
@@ -30,10 +32,18 @@ namespace Fenbevel.Tests
                 dial.Enabled = true;
                 dial.Angle = 370;
                 Assert.Equal(10, dial.Angle);
+                var again = new Thread(() => dial.Enabled = true) { IsBackground = true };
+                again.Start();
+                Assert.True(Pump(() => !again.IsAlive, 2000));
                 dial.Enabled = false;
                 dial.Angle = 45;
                 Assert.Equal(0, dial.Angle);
                 Pump(() => false, 300);
+
+                dial.Size = new Size(100, 200);
+                var box = dial.Controls.OfType<PictureBox>().Single();
+                Assert.Equal(box.Width, box.Height);
+                Assert.True(dial.ClientRectangle.Contains(box.Bounds), box.Bounds.ToString());
             }
         }
 

@@ -441,7 +441,6 @@ namespace Fenbevel
         {
             sendDebugMessage("WriteRegisters=?");
             makeMessageEvent(new MessageEventParams(MessageEventParams.Codes.WRITTING_LIST_START, reglist));
-            isRunningFlag = true;
             foreach (BaseRegister x in reglist)
             {
                 if (!isRunningFlag)
@@ -468,7 +467,6 @@ namespace Fenbevel
         {
             sendDebugMessage("ReadRegisters=?");
             makeMessageEvent(new MessageEventParams(MessageEventParams.Codes.READING_LIST_START, reglist));
-            isRunningFlag = true;
             foreach (BaseRegister x in reglist)
             {
                 if (!isRunningFlag)
@@ -543,9 +541,9 @@ namespace Fenbevel
                 makeMessageEvent(new MessageEventParams(MessageEventParams.Codes.DEVICE_DISCONNECTED));
                 makeMessageEvent(new MessageEventParams(MessageEventParams.Codes.COLLECTING_DATA_FAIL));
                 sendDebugMessage("CollectData=FAIL");
+                isRunningFlag = false;
                 return;
             }
-            isRunningFlag = true;
             int ramount = numwords;
             //округлим запрашиваемое кол-во слов до 16 (при программировании МК считаем кол-во слов, кратное 2.		
             ramount /= NUMBER_OF_16bit_WORDS_PER_PACKET;
@@ -596,7 +594,7 @@ namespace Fenbevel
                 outByteArray("reply", rxdata);
             }
             catch (Exception ex) { sendDebugMessage(ex.Message); collectError(); return; }
-            if ((rxdata.Length != 1) && (rxdata[0] != CMD_DATA_COLLECT)) { collectError(); return; }
+            if ((rxdata.Length != 1) || (rxdata[0] != CMD_DATA_COLLECT)) { collectError(); return; }
             int n = getAcualNumOfWordsMultiplier(sequence);
             // The device returns one word per selected stream per sample, so the number of frames
             // to read grows with the mask. Example: 32 requested words with C2VC_C1VC gives 128
@@ -832,6 +830,7 @@ namespace Fenbevel
             // One operation at a time: a request is ignored while a list or collection is running,
             // so callers get no failure event for it.
             if (isRunningFlag) { return; }
+            isRunningFlag = true;
 
             Thread thr = new Thread(() => { writeRegisters(reglist); });
 
@@ -940,6 +939,7 @@ namespace Fenbevel
         public void ReadRegisters(List<BaseRegister> regList)
         {
             if (isRunningFlag) { return; }
+            isRunningFlag = true;
 
             Thread thr = new Thread(() => { readRegisters(regList); });
 
@@ -952,6 +952,7 @@ namespace Fenbevel
         public void CollectData(int num16bitwords, CollectDataSequence sequence)
         {
             if (isRunningFlag) { return; }
+            isRunningFlag = true;
             collectThread = new Thread(() => { collectData(num16bitwords, sequence); });
             collectThread.IsBackground = true;
             collectThread.Start();

@@ -81,6 +81,13 @@ namespace ArrowBox
 
                 if (enabled)
                 {
+                    // A refresh loop that is still running sees enabled again and carries on, so it
+                    // is kept: joining it here would wait for ever.
+                    if (refreshThread != null && refreshThread.IsAlive)
+                    {
+                        return;
+                    }
+
                     // Joining first means the old refresh loop has returned before a new thread is
                     // started.
                     if (refreshThread != null)
@@ -150,8 +157,10 @@ namespace ArrowBox
         {
             // At 96 DPI, 792 / 96 gives 8.25 pt, so the labels keep about the same pixel size as
             // the screen DPI changes. The fonts are set before InitializeComponent.
-            this.Font = new Font(FontFamily.GenericSansSerif, 792 / this.CreateGraphics().DpiX, FontStyle.Bold, GraphicsUnit.Point, this.Font.GdiCharSet, this.Font.GdiVerticalFont);
-            Font arial6B = new Font(FontFamily.GenericSansSerif, 792 / this.CreateGraphics().DpiX, FontStyle.Regular, GraphicsUnit.Point, this.Font.GdiCharSet, this.Font.GdiVerticalFont);
+            Graphics graphics = this.CreateGraphics();
+            this.Font = new Font(FontFamily.GenericSansSerif, 792 / graphics.DpiX, FontStyle.Bold, GraphicsUnit.Point, this.Font.GdiCharSet, this.Font.GdiVerticalFont);
+            Font arial6B = new Font(FontFamily.GenericSansSerif, 792 / graphics.DpiX, FontStyle.Regular, GraphicsUnit.Point, this.Font.GdiCharSet, this.Font.GdiVerticalFont);
+            graphics.Dispose();
 
             l0.Font = this.Font;
             l45.Font = this.Font;
@@ -200,6 +209,10 @@ namespace ArrowBox
 
             // Pens and brushes are chosen on each paint, so switching Enabled recolours the dial
             // on the next redraw.
+            minorMarkPen.Dispose();
+            majorMarkPen.Dispose();
+            bigCircleColor.Dispose();
+            arrowPen.Dispose();
             if (enabled)
             {
                 minorMarkPen = new Pen(Color.Gray, 1);
@@ -295,9 +308,13 @@ namespace ArrowBox
             pictureBox1.Size = new System.Drawing.Size(this.Width - 65, this.Height - 65);
 
             // The box is made square so the circle stays round and x0 works as the radius.
-            if (pictureBox1.Width != pictureBox1.Height)
+            if (pictureBox1.Width > pictureBox1.Height)
             {
                 pictureBox1.Width = pictureBox1.Height;
+            }
+            else
+            {
+                pictureBox1.Height = pictureBox1.Width;
             }
 
             pictureBox1.Location = new Point(this.Width / 2 - pictureBox1.Width / 2, this.Height / 2 - pictureBox1.Height / 2);

@@ -42,7 +42,7 @@ namespace Fenbevel.Registers
                 WriteToReg(value, 13);
             }
         }
-        public int Ex_source
+        public virtual int Ex_source
         {
             get { return ReadFromReg(11, 12); }
             set
@@ -104,8 +104,7 @@ namespace Fenbevel.Registers
         }
 
         /// <summary>
-        /// Defaults are written in order from the lowest field to the highest. Ex_source is set
-        /// through this base property, with the 0 to 3 range.
+        /// Defaults are written in order from the lowest field to the highest.
         /// </summary>
         public CxCntrl(string name, byte addr) : base(name, addr)
         {
@@ -126,10 +125,9 @@ namespace Fenbevel.Registers
     public class C1Cntrl : CxCntrl
     {
         /// <summary>
-        /// Declared with "new", so the 0 to 1 range applies only when the object is accessed as a
-        /// C1Cntrl. Access through a CxCntrl reference uses the base setter, which accepts 0 to 3.
+        /// Channel 1 takes only 0 or 1, however the object is referenced.
         /// </summary>
-        public new int Ex_source
+        public override int Ex_source
         {
             get { return ReadFromReg(11, 12); }
             set

@@ -10,7 +10,7 @@ namespace Fenbevel.Registers
             get { return ReadFromReg(0, 15); }
             set
             {
-                if (value < -32767 || value > 32767)
+                if (value < -32768 || value > 32767)
                 {
                     throw new RegInputException(this.Name, "fbias");
                 }
